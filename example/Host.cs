@@ -14,9 +14,9 @@ using UnityEngine.UI;
 public class Host
 {
 	const float FrameSeconds = 0.02f;
-	// The scenes of the build and the script of each.
-	static readonly Dictionary<string, Type> Scenes = new Dictionary<string, Type> { { "Menu", typeof(MenuScreen) } };
-	static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int> { { "Quads", 5 }, { "QuadSpecs", 5 }, { "ContBtn", 4 } };
+	// The scenes of the build and the script of each. "Ending" is not part of this project and has none.
+	static readonly Dictionary<string, Type> Scenes = new Dictionary<string, Type> { { "Menu", typeof(MenuScreen) }, { "extra", typeof(Pause) }, { "Ending", null } };
+	static readonly Dictionary<string, int> ArraySizes = new Dictionary<string, int> { { "Quads", 5 }, { "QuadSpecs", 5 }, { "ContBtn", 4 }, { "level", 36 } };
 
 	public string Scene;
 	public MonoBehaviour Script;
@@ -43,9 +43,16 @@ public class Host
 
 	public void Load(string scene)
 	{
+		Type script = Scenes[scene];
 		MonoBehaviour.DropInvokes();
+		// Each scene brings its own render settings, and these have no skybox until a script sets one.
+		RenderSettings.skybox = null;
 		Scene = scene;
-		Script = (MonoBehaviour)Activator.CreateInstance(Scenes[scene]);
+		Script = script == null ? null : (MonoBehaviour)Activator.CreateInstance(script);
+		if (Script == null)
+		{
+			return;
+		}
 		foreach (FieldInfo field in Script.GetType().GetFields())
 		{
 			field.SetValue(Script, Make(field.FieldType, field.Name));
@@ -55,7 +62,8 @@ public class Host
 	}
 
 	/// <summary>
-	/// Runs one command: "click METHOD [N]", "key NAME" or "wait SECONDS". Returns the screen after it.
+	/// Runs one command: "click METHOD [N]", "key NAME", "wait SECONDS", "load SCENE" or "speed N". Returns the
+	/// screen after it.
 	/// </summary>
 	public string Do(string command)
 	{
@@ -79,6 +87,14 @@ public class Host
 				Frame();
 			}
 		}
+		else if (words[0] == "load")
+		{
+			Load(words[1]);
+		}
+		else if (words[0] == "speed")
+		{
+			((Pause)Script).rtchere.speed = float.Parse(words[1], CultureInfo.InvariantCulture);
+		}
 		else
 		{
 			throw new ArgumentException("unknown command: " + command);
@@ -87,14 +103,15 @@ public class Host
 	}
 
 	/// <summary>
-	/// The shown objects by field name, each Text's text, the green control button, the time scale, and whether
+	/// The shown objects by field name, each Text's text, the green control button, the speedometer's fill,
+	/// whether the loading panel is up, the sun's intensity and the skybox's name, the time scale, and whether
 	/// sound is paused and the music object is on.
 	/// </summary>
 	public string Screen()
 	{
 		StringBuilder shown = new StringBuilder("[" + Scene + "] shown:");
 		StringBuilder rest = new StringBuilder();
-		foreach (FieldInfo field in Script.GetType().GetFields())
+		foreach (FieldInfo field in Script == null ? new FieldInfo[0] : Script.GetType().GetFields())
 		{
 			object value = field.GetValue(Script);
 			if (value is GameObject gameObject && gameObject.activeSelf)
@@ -123,6 +140,22 @@ public class Host
 			{
 				rest.Append(" | music " + (music.gameObject.activeSelf ? "on" : "off"));
 			}
+			else if (value is Image image)
+			{
+				rest.Append(" | " + field.Name + " " + Number(image.fillAmount));
+			}
+			else if (value is Canvas canvas)
+			{
+				rest.Append(" | " + field.Name + (canvas.enabled ? " up" : " down"));
+			}
+			else if (value is Light light)
+			{
+				rest.Append(" | " + field.Name + " " + Number(light.intensity));
+			}
+		}
+		if (RenderSettings.skybox != null)
+		{
+			rest.Append(" | skybox " + RenderSettings.skybox.name);
 		}
 		return shown.ToString() + rest + " | timeScale " + Number(Time.timeScale) + " | sound " + (AudioListener.pause ? "paused" : "on");
 	}
@@ -147,7 +180,7 @@ public class Host
 
 	void Call(string method)
 	{
-		MethodInfo found = Script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		MethodInfo found = Script?.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 		if (found != null)
 		{
 			found.Invoke(Script, null);
@@ -169,6 +202,10 @@ public class Host
 		if (type == typeof(GameObject))
 		{
 			return new GameObject(name);
+		}
+		if (type == typeof(Material))
+		{
+			return new Material { name = name };
 		}
 		if (type == typeof(AudioSource))
 		{
