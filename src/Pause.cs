@@ -219,11 +219,12 @@ public RTCTankController rtchere;
 			minutes += 1;
 		}
 
-		// The Ads flag makes expiry fire only once, so Lose is scheduled a single time even though
-		// the timer keeps running below zero.
+		// The Ads flag makes expiry fire only once, so Lose is scheduled a single time, and timeroff
+		// stops the countdown at 00:00.
 		if (totalTime < 0 && Ads == false)
 		{
 			Ads = true;
+			timeroff = true;
 			// The delay is in scaled time, so pausing right after expiry stretches it.
 			Invoke("Lose", 2.0f);
 			TimesText.SetActive(true);

@@ -94,6 +94,14 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TimerKeepsReadingZeroAfterItRunsOut()
+	{
+		host.Load("extra");
+		host.Do("wait 161");
+		Assert.Equal("00:00", Race().timer.text);
+	}
+
+	[Fact]
 	public void SpeedometerShowsTheWholeSpeedAndFillsUpToAHundred()
 	{
 		host.Load("extra");
