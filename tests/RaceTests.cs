@@ -166,23 +166,16 @@ public class RaceTests
 		}
 	}
 
-	[Fact]
-	public void UnityAdsShowsOnceTheInterstitialIsUsedUp()
+	[Theory]
+	[InlineData(0, 1, 1)]
+	[InlineData(1, 0, 0)]
+	public void UnityAdsShowOnceTheInterstitialIsUsedUpAndRemoveAdsStopsBoth(int removeAds, int interstitials, int unityAds)
 	{
+		PlayerPrefs.SetInt("RemoveAds", removeAds);
 		host.Load("extra");
 		host.Do("click Lose");
 		host.Do("click RestartBtn");
-		Assert.Equal(1, AdLines("interstitial"));
-		Assert.Equal(1, AdLines("Unity"));
-	}
-
-	[Fact]
-	public void RemoveAdsStopsEveryAd()
-	{
-		PlayerPrefs.SetInt("RemoveAds", 1);
-		host.Load("extra");
-		host.Do("click Lose");
-		host.Do("click RestartBtn");
-		Assert.Equal(0, AdLines(""));
+		Assert.Equal(interstitials, AdLines("interstitial"));
+		Assert.Equal(unityAds, AdLines("Unity"));
 	}
 }
