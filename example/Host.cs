@@ -1,6 +1,6 @@
 // Does the Unity editor's part and no more: builds a scene's objects into its script's public fields, runs
-// Awake and Start, frames of Update and due Invokes, loads the scene asked for, and takes button clicks and keys
-// from standard input, printing the screen on one line after each command.
+// Awake and Start, OnDestroy when the scene is left, frames of Update and due Invokes, loads the scene asked
+// for, and takes button clicks and keys from standard input, printing the screen on one line after each command.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,6 +44,8 @@ public class Host
 	public void Load(string scene)
 	{
 		Type script = Scenes[scene];
+		// The scene left behind is destroyed.
+		Call("OnDestroy");
 		MonoBehaviour.DropInvokes();
 		// Each scene brings its own render settings, and these have no skybox until a script sets one.
 		RenderSettings.skybox = null;

@@ -132,6 +132,15 @@ public class Pause : MonoBehaviour
 		this.interstitial.LoadAd(this.CreateAdRequest());
 	}
 
+	void OnDestroy()
+	{
+		// The scene is left, so its interstitial goes with it.
+		if (this.interstitial != null)
+		{
+			this.interstitial.Destroy();
+		}
+	}
+
 
 
 

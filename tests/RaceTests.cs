@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -140,8 +142,11 @@ public class RaceTests
 		Assert.NotSame(first, Race());
 		Assert.Equal(1, AdLines("interstitial"));
 		Pause second = Race();
+		InterstitialAd secondAd = (InterstitialAd)typeof(Pause).GetField("interstitial", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(second);
 		host.Do("click RestartTwoBtn");
 		Assert.NotSame(second, Race());
+		// The race left behind destroys its interstitial.
+		Assert.False(secondAd.IsLoaded());
 		Assert.Equal("extra", host.Scene);
 		Assert.Equal(1, AdLines(""));
 	}
