@@ -154,7 +154,7 @@ public class Pause : MonoBehaviour
 	bool timeroff;
 
 	public GameObject TimesText;
-	bool Ads;
+	bool expired;
 
 
 	public Material SkyboxNight, SkyboxSunny, SkyboxRainy;
@@ -228,11 +228,11 @@ public RTCTankController rtchere;
 			minutes += 1;
 		}
 
-		// The Ads flag makes expiry fire only once, so Lose is scheduled a single time, and timeroff
+		// The expired flag makes expiry fire only once, so Lose is scheduled a single time, and timeroff
 		// stops the countdown at 00:00.
-		if (totalTime < 0 && Ads == false)
+		if (totalTime < 0 && expired == false)
 		{
-			Ads = true;
+			expired = true;
 			timeroff = true;
 			// The delay is in scaled time, so pausing right after expiry stretches it.
 			Invoke("Lose", 2.0f);
